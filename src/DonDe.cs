@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DonDe : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+		DontDestroyOnLoad(gameObject);
+	}
+	
+}
