@@ -24,8 +24,8 @@ public class GasUpLevelSprite : UpLevelSpriteCtrl {
 	
 	void OnTap0(tk2dButton evt){
 		if(cardata.nowgasLevel < cardata.gasLevelMoney.Length - 1){
-			if(Main.GetSingle().money >= cardata.gasLevelMoney[cardata.nowgasLevel]){
-				Main.GetSingle().money -= cardata.gasLevelMoney[cardata.nowgasLevel];
+			if(Main.GetSingle().money >= cardata.gasLevelMoney[cardata.nowgasLevel+1]){
+				Main.GetSingle().money -= cardata.gasLevelMoney[cardata.nowgasLevel+1];
 				cardata.nowgasLevel ++;
 				Main.GetSingle().PlaySoundEffect("money",1.0f,1,0,0);
 				Main.GetSingle().PlaySoundEffect("instal",1.0f,1,0,0);

@@ -80,7 +80,7 @@ public class Main : MonoBehaviour {
 				int mint;
 				
 				mint = (int)(i / 3600f);
-				float ms = (i - mint/60);
+				float ms = (int)((i - mint*3600f)/60f);
 				m = mint.ToString("00") + ":" + ms.ToString("00");
 				
 				return m;

@@ -162,7 +162,7 @@ public class NosUpLevelSprite : UpLevelSpriteCtrl
 			if (cardata.nowboostLevel == 0 && !cardata.boostUnlock) {
 				SetMoneyText ("$" + Main.ReturnMoneytxt (cardata.boostLevelMoney [0]));
 			} else {
-				SetMoneyText ("$" + Main.ReturnMoneytxt (cardata.boostLevelMoney [cardata.nowboostLevel]));
+				SetMoneyText ("$" + Main.ReturnMoneytxt (cardata.boostLevelMoney [cardata.nowboostLevel + 1]));
 			}
 		} else {
 			SetMoneyText ("Full");

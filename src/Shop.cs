@@ -14,6 +14,7 @@ public class Shop : MonoBehaviour {
 	void Start () {
 		backButton.ButtonPressedEvent+=OnBack;
 		for(int i=0;i<buttonlist.Length;i++){
+			buttonlist[i].ButtonPressedEvent+=OnBuy;
 		}
 		Main.GetSingle().PlayMyMusic("music",1);
 	}
