@@ -130,7 +130,7 @@ namespace UnityEngine
 				if (!c.routine.MoveNext()) { c.done = true; return; }
 				if (c.routine.Current is WaitForSeconds w) w.until = Time.time + w.seconds;
 			}
-			catch { c.done = true; throw; }
+			catch (Exception e) { c.done = true; Debug.LogError(e); }
 		}
 
 		/// <summary>Calls the named method of a behaviour, whatever its access; false when it has none.</summary>
