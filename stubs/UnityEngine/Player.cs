@@ -26,6 +26,8 @@ namespace UnityEngine
 		public static readonly List<string> Movies = new List<string>();
 		public static readonly List<string> Log = new List<string>();
 		public static readonly List<string> Errors = new List<string>();
+		/// <summary>Every object in the running game.</summary>
+		public static IEnumerable<GameObject> Objects { get { return live.ToArray(); } }
 		/// <summary>Called after each scene load with the scene's name.</summary>
 		public static Action<string> SceneLoaded;
 		/// <summary>Called on each fresh start, so asset stand-ins can drop their state.</summary>
