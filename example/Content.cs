@@ -7,7 +7,11 @@ public static class Content
 	public static GameObject Make(string name, Transform parent = null)
 	{
 		GameObject g = new GameObject(name);
-		if (parent != null) g.transform.parent = parent;
+		if (parent != null)
+		{
+			g.transform.parent = parent;
+			g.transform.localPosition = Vector3.zero;
+		}
 		return g;
 	}
 
