@@ -5,7 +5,7 @@ public class ZombieTests : GameTest
 {
 	const int Parts = 13;
 
-	static GameObject Doll()
+	internal static GameObject Doll()
 	{
 		return Player.Prefab("doll", () =>
 		{
