@@ -13,8 +13,9 @@ namespace UnityEngine
 
 	public class Object
 	{
-		public string name = "";
+		string objectName = "";
 		internal bool destroyed;
+		public virtual string name { get { return objectName; } set { objectName = value; } }
 
 		public static bool operator ==(Object a, Object b)
 		{
@@ -117,6 +118,7 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public Rigidbody2D rigidbody2D { get { return gameObject.rigidbody2D; } }
 		public Collider2D collider2D { get { return gameObject.collider2D; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
