@@ -17,7 +17,6 @@ public class MapCtrl : MonoBehaviour {
 	void Start () {
 		goButton.ButtonPressedEvent += OnGo;
 		lan.localScale = new Vector3(0,0,0);
-		Main.GetSingle().PlayMyMusic("music",1);
 
 		int reached = Main.GetSingle().nowLevel+1;
 		if(Main.GetSingle().mode == Main.CHAMPIONSHIP)
