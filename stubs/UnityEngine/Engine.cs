@@ -60,8 +60,6 @@ namespace UnityEngine
 		static System.Random random = new System.Random();
 		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
-		/// <summary>Host side: a seed for repeatable runs.</summary>
-		public static void InitState(int seed) { random = new System.Random(seed); }
 	}
 
 	public static class Input
@@ -72,7 +70,7 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width = 960, height = 640;
+		public static int width = 960;
 	}
 
 	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
