@@ -111,18 +111,6 @@ public class TitleTests : GameTest
 	}
 
 	[Fact]
-	public void FromLevelEightStoryOpensTheResetDialog()
-	{
-		GameStartUI title = Title();
-		M.mode = Main.STORY;
-		M.nowLevel = 8;
-		title.storyButton.Press();
-		Player.Run(0.6f);
-		Assert.True(Shown(title.resetmenu));
-		Assert.Equal("gamestart", Application.loadedLevelName);
-	}
-
-	[Fact]
 	public void ResetYesStartsTheStoryAfreshAndNoKeepsIt()
 	{
 		GameStartUI title = Title();
@@ -131,6 +119,9 @@ public class TitleTests : GameTest
 		M.carid = 2;
 		M.Save();
 		title.storyButton.Press();
+		Player.Run(0.6f);
+		Assert.True(Shown(title.resetmenu));
+		Assert.Equal("gamestart", Application.loadedLevelName);
 		title.resetmenu.noButton.Press();
 		Player.Run(0.6f);
 		Assert.False(Shown(title.resetmenu));
