@@ -91,12 +91,12 @@ public class GameStartUI : MonoBehaviour {
 	}
 	
 	void OnStory(tk2dButton evt){
+		Main.GetSingle().mode = Main.STORY;
+		Main.GetSingle().Load();
 		if(Main.GetSingle().nowLevel >= 8){
 			resetmenu.Show();
 		}else{
 			StartCoroutine(secloadcheck());
-			Main.GetSingle().mode = Main.STORY;
-			Main.GetSingle().Load();
 			if(!ES2.Exists("story.txt?tag=isfrist")){
 				Main.GetSingle().useAnimate = true;
 				ES2.Save(true,"story.txt?tag=isfrist");

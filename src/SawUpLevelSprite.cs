@@ -102,9 +102,9 @@ public class SawUpLevelSprite : UpLevelSpriteCtrl {
 			}else{
 				if(Main.GetSingle().money>cardata.weaponLevelMoney[0])
 				{
-					cardata.weaponUnlock[0]=true;
 					cardata.weaponEquip=true;
 					cardata.weaponUnlock[cardata.nowweaponLevel]=false;
+					cardata.weaponUnlock[0]=true;
 					Main.GetSingle().money-=cardata.weaponLevelMoney[0];
 					Main.GetSingle().PlaySoundEffect("money",1,1,0,0);
 					Main.GetSingle().PlaySoundEffect("instal",1,1,0,0);

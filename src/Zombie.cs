@@ -180,6 +180,7 @@ public class Zombie : MonoBehaviour
     public void Shot()
     {
         Main.GetSingle().gameRunctrl.monsterKill += money;
+        Main.GetSingle().gameRunctrl.gameRunUi.AddText();
         dolll.gameObject.SetActive(true);
         dolll.transform.localScale = transform.localScale;
         dolll.FixBody(bodylist, Main.GetSingle().gameRunctrl.car.rigidbody2D.mass / 1000 / bodylist.Length, false);

@@ -319,6 +319,8 @@ public class GarageTests : GameTest
 		Garage g = Garage.Open(Main.CHAMPIONSHIP, 0);
 		Garage.Tap(g.saw, 0);
 		Assert.Equal(6000, M.money);
+		Assert.Equal(new[] { true, false }, g.Now.weaponUnlock);
+		Assert.Equal("$8,000", g.saw.moneyText.Text);
 		Garage.Tap(g.saw, 1);
 		Assert.Equal(1000, M.money);
 		Assert.Equal(new[] { false, true }, g.Now.weaponUnlock);

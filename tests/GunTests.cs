@@ -22,6 +22,7 @@ public class GunTests : GameTest
 		Player.Frame();
 		Assert.False(z[0]);
 		Assert.Equal(5, l.run.monsterKill);
+		Assert.Equal("$5", l.ui.killText.Text);
 		Assert.Equal(1, l.car.gunNumber);
 		Player.Run(0.4f);
 		Assert.True(z[1]);

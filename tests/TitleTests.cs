@@ -113,11 +113,12 @@ public class TitleTests : GameTest
 	[Fact]
 	public void ResetYesStartsTheStoryAfreshAndNoKeepsIt()
 	{
-		GameStartUI title = Title();
 		M.mode = Main.STORY;
 		M.nowLevel = 8;
 		M.carid = 2;
 		M.Save();
+		Restart();
+		GameStartUI title = Title();
 		title.storyButton.Press();
 		Player.Run(0.6f);
 		Assert.True(Shown(title.resetmenu));
