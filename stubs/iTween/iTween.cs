@@ -41,6 +41,8 @@ public class iTween : MonoBehaviour
 	}
 
 	float Number(string key) { return System.Convert.ToSingle(args[key]); }
+	/// <summary>The "x", "y" and "z" arguments, 0 where one is not given.</summary>
+	Vector3 XYZ() { return new Vector3(args.Contains("x") ? Number("x") : 0, args.Contains("y") ? Number("y") : 0, args.Contains("z") ? Number("z") : 0); }
 	Vector3 Position { get { return islocal ? transform.localPosition : transform.position; } set { if (islocal) transform.localPosition = value; else transform.position = value; } }
 
 	void Begin()
@@ -55,7 +57,7 @@ public class iTween : MonoBehaviour
 			if (args.Contains("y")) goal.y = Number("y");
 			if (args.Contains("z")) goal.z = Number("z");
 		}
-		if (kind == "rotate") goal = new Vector3(args.Contains("x") ? Number("x") : 0, args.Contains("y") ? Number("y") : 0, args.Contains("z") ? Number("z") : 0) * 360;
+		if (kind == "rotate") goal = XYZ() * 360;
 	}
 
 	void Update()
@@ -70,7 +72,7 @@ public class iTween : MonoBehaviour
 		float p = Mathf.Clamp01(elapsed / time);
 		if (kind == "shake")
 		{
-			Vector3 amount = new Vector3(args.Contains("x") ? Number("x") : 0, args.Contains("y") ? Number("y") : 0, args.Contains("z") ? Number("z") : 0) * (1 - p);
+			Vector3 amount = XYZ() * (1 - p);
 			Position = p < 1 ? origin + new Vector3(Random.Range(-amount.x, amount.x), Random.Range(-amount.y, amount.y), Random.Range(-amount.z, amount.z)) : origin;
 		}
 		else
