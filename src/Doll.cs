@@ -43,6 +43,7 @@ public class Doll : MonoBehaviour {
 				if(Main.GetSingle().gameRunctrl.carCamera.transform.position.x - bodyList[i].transform.position.x > 29)
 				{
 					Destroy(bodyList[i]);
+					bodyList[i] = null;
 					destroyNumber++;
 				}
 			}

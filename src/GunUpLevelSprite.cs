@@ -35,7 +35,8 @@ public class GunUpLevelSprite : UpLevelSpriteCtrl
 			{
 				//add money first
 
-				for (int i = 0; i <= cardata.nowgunLevel; i++)
+				// The tank's gun comes with it, so its level 0 was never paid and is not refunded.
+				for (int i = cardata.carName=="tank" ? 1 : 0; i <= cardata.nowgunLevel; i++)
 				{
 					Main.GetSingle().money+=cardata.gunLevelMoney[i];
 				}

@@ -78,6 +78,7 @@ public class JointCtrl : MonoBehaviour
 				if(parti)
 				{
 
+					if(sprite)
 					parti.startSize = sprite.GetComponent<MeshFilter>().mesh.bounds.size.x *transform.parent.localScale.x;
 					parti.renderer.sortingLayerName = "Effect";
 					parti.startLifetime = 0.1f;

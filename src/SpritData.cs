@@ -27,21 +27,21 @@ public class SpritData : MonoBehaviour {
 			
 			// Destroy only takes effect at the end of the frame, so the collider is also disabled
 			// now.
-			this.collider2D.enabled=false;
+			poly.enabled=false;
 		}
 		if(GetComponent<BoxCollider2D>())
 		{
 			box=GetComponent<BoxCollider2D>();
 			type=Box;
 			Destroy(GetComponent<BoxCollider2D>());
-			this.collider2D.enabled=false;
+			box.enabled=false;
 		}
 		if(GetComponent<CircleCollider2D>())
 		{
 			circle=GetComponent<CircleCollider2D>();
 			type=Circle;
 			Destroy(GetComponent<CircleCollider2D>());
-			this.collider2D.enabled=false;
+			circle.enabled=false;
 		}
 	}
 }

@@ -51,6 +51,10 @@ public class BitsTests : GameTest
 		Player.Frame();
 		Assert.Equal(10, body.gameObject.layer);
 		Assert.Equal(10, joint.gameObject.layer);
+		joint.gameObject.AddComponent<HingeJoint2D>();
+		joint.parti = Content.Make<ParticleSystem>("blood", joint.transform);
+		joint.SendMessage("OnCollisionStay2D", new Collision2D(ground, new Vector2(0, 30)));
+		Assert.Equal(0.1f, joint.parti.startLifetime);
 
 		DecteWheelHitRoad wheel = new GameObject("wheel").AddComponent<DecteWheelHitRoad>();
 		wheel.SendMessage("OnCollisionEnter2D", new Collision2D(ground, new Vector2(0, -29)));
@@ -72,7 +76,7 @@ public class BitsTests : GameTest
 		body.velocity = Vector2.zero;
 		body.transform.position = new Vector3(15, 0, 0);
 		body.AddExplosionForce(100, Vector3.zero, 10);
-		Assert.Equal(new Vector2(-1, 0), body.velocity);
+		Assert.Equal(Vector2.zero, body.velocity);
 	}
 
 	[Fact]

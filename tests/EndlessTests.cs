@@ -33,7 +33,7 @@ public class EndlessTests : GameTest
 			{
 				new EndlessItemList { levelDis = 100, leveldismoney = 2, levelitemList = new[] { coin }, monstorList = new[] { hazard } },
 				new EndlessItemList { levelDis = 200, leveldismoney = 3, levelitemList = new[] { coin }, monstorList = new[] { hazard } },
-				new EndlessItemList { levelDis = 100000, leveldismoney = 4, levelitemList = new[] { coin }, monstorList = new[] { hazard } },
+				new EndlessItemList { levelDis = 300, leveldismoney = 4, levelitemList = new[] { coin }, monstorList = new[] { hazard } },
 			};
 			runner.roads = runner.roadsnew = new[] { road };
 			runner.tunnel = tunnel;

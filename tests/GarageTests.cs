@@ -253,7 +253,7 @@ public class GarageTests : GameTest
 		Assert.Equal(new Vector3(0, 0, 0), g.gun.broad.list[0].cancelButton.transform.localScale);
 		Garage.Tap(g.gun, 0);
 		Garage.Cancel(g.gun, 0);
-		Assert.Equal(25000, M.money);
+		Assert.Equal(20000, M.money);
 		Assert.True(g.Now.gunUnlock && g.Now.gunEquip);
 		Assert.Equal(0, g.Now.nowgunLevel);
 	}
