@@ -55,7 +55,7 @@ public class DangerCan : MonoBehaviour {
 		}
 	}
 	
-	public void StartExpoled()
+	public void StartExplode()
 	{
 		par.gameObject.SetActive(true);
 		par.renderer.sortingLayerName = "Effect";

@@ -36,7 +36,7 @@ public class GasUpLevelSprite : UpLevelSpriteCtrl {
 		selectpage.FreshList();
 	}
 	
-	void FreashModule(){
+	void FreshModule(){
 		broad.list[0].SetImage(image.Collection,"fuel",4);
 		broad.list[0].SetNoActive(false);
 		broad.list[0].infoText.Text = cardata.gasName;
@@ -82,7 +82,7 @@ public class GasUpLevelSprite : UpLevelSpriteCtrl {
 			SetMoneyText("Full");
 		}
 		SetLevel(cardata.nowgasLevel);
-		SetBgNomral();
-		FreashModule();
+		SetBgNormal();
+		FreshModule();
 	}
 }

@@ -119,7 +119,7 @@ public class GearboxUpLevelSprite : UpLevelSpriteCtrl {
 		selectpage.FreshList();
 	}
 	
-	void FreashModule(){
+	void FreshModule(){
 		broad.list[0].SetImage(image.Collection,"s1",5);
 		broad.list[1].SetImage(image.Collection,"s2",5);
 		broad.list[2].SetImage(image.Collection,"s3",5);
@@ -175,7 +175,7 @@ public class GearboxUpLevelSprite : UpLevelSpriteCtrl {
 			SetMoneyText("Full");
 		}
 		SetLevel(cardata.nowgearboxLevel);
-		SetBgNomral();
-		FreashModule();
+		SetBgNormal();
+		FreshModule();
 	}
 }

@@ -104,7 +104,7 @@ public class GunUpLevelSprite : UpLevelSpriteCtrl
 		selectpage.FreshList();
 	}
 
-	void FreashModule()
+	void FreshModule()
 	{
 		broad.list[0].SetImage(car.wheels[0].Collection,"gun",4f);
 		if(cardata.gunUnlock)
@@ -217,8 +217,8 @@ public class GunUpLevelSprite : UpLevelSpriteCtrl
 			SetImage(car.wheels[0].Collection,"gun",4f);
 		}
 		car.SetGun(cardata.gunEquip);
-		SetBgNomral();
-		FreashModule();
+		SetBgNormal();
+		FreshModule();
 	}
 
 }

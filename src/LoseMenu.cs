@@ -7,16 +7,16 @@ public class LoseMenu : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		retryButton.ButtonPressedEvent+= OnPrees;
-		backButton.ButtonPressedEvent+=Onback;
+		retryButton.ButtonPressedEvent+= OnRetry;
+		backButton.ButtonPressedEvent+=OnBack;
 	}
 	
-	void OnPrees(tk2dButton evt)
+	void OnRetry(tk2dButton evt)
 	{
 		Time.timeScale = 1;
 		SceneChange.ChangeScene(Application.loadedLevelName);
 	}
-	void Onback(tk2dButton evt)
+	void OnBack(tk2dButton evt)
 	{
 		Time.timeScale = 1;
 		SceneChange.ChangeScene("carselect");

@@ -88,7 +88,7 @@ public class NosUpLevelSprite : UpLevelSpriteCtrl
 		selectpage.FreshList ();
 	}
 	
-	private void FreashModule ()
+	private void FreshModule ()
 	{
 		broad.list [0].SetImage (car.wheels [0].Collection, "nos", 4);
 		if (cardata.boostUnlock) {
@@ -173,8 +173,8 @@ public class NosUpLevelSprite : UpLevelSpriteCtrl
 			SetLevel (-1);
 			SetImage (car.wheels [0].Collection, "nos", 4);
 		}
-		SetBgNomral ();
+		SetBgNormal ();
 		car.SetBoost (cardata.boostEquip);
-		FreashModule ();
+		FreshModule ();
 	}
 }

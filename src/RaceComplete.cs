@@ -14,8 +14,8 @@ public class RaceComplete : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		retryButton.ButtonPressedEvent += OnPrees;
-		backButton.ButtonPressedEvent += Onback;
+		retryButton.ButtonPressedEvent += OnRetry;
+		backButton.ButtonPressedEvent += OnBack;
 		newrecord.localScale=new Vector3(0,0,0);
 	}
 
@@ -27,14 +27,14 @@ public class RaceComplete : MonoBehaviour
 		HOTween.To (Main.GetSingle ().gameRunctrl.carCamera.tkcamera.transform, 2, new TweenParms ().Prop ("position", new Vector3 (endpoint.x,endpoint.y, Main.GetSingle ().gameRunctrl.carCamera.tkcamera.transform.position.z)).Ease (EaseType.Linear).Delay (3).OnComplete (Show));
 	}
 	
-	private void OnPrees (tk2dButton evt)
+	private void OnRetry (tk2dButton evt)
 	{
 		// Restores the time scale that Show set to 0 before leaving the scene.
 		Time.timeScale = 1;
 		SceneChange.ChangeScene (Application.loadedLevelName);
 	}
 	
-	private void Onback (tk2dButton evt)
+	private void OnBack (tk2dButton evt)
 	{
 		Time.timeScale = 1;
 		SceneChange.ChangeScene ("carselect"); 

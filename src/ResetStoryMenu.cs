@@ -10,7 +10,7 @@ public class ResetStoryMenu : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		yseButton.ButtonPressedEvent += OnYse;
+		yseButton.ButtonPressedEvent += OnYes;
 		noButton.ButtonPressedEvent += OnNo;
 	}
 	
@@ -22,7 +22,7 @@ public class ResetStoryMenu : MonoBehaviour
 		HOTween.To (transform, .5f, new TweenParms ().Prop ("localScale", new Vector3 (1, 1, 1)).Ease (EaseType.EaseOutExpo));
 	}
 
-	private void OnYse (tk2dButton evt)
+	private void OnYes (tk2dButton evt)
 	{
 		// The story save is deleted and car and money fields are reset before Load is called.
 		ES2.Delete("story.txt");

@@ -22,12 +22,12 @@ public class RocketCtrl : MonoBehaviour
 
 	}
 
-	public void Startexpole()
+	public void StartExplode()
 	{
 		// Detaches the danger object first so it survives the rocket's destruction and can
 		// explode.
 		danger.transform.parent=transform.parent;
-		danger.StartExpoled ();
+		danger.StartExplode ();
 		Destroy (this.gameObject);
 	}
 
@@ -36,7 +36,7 @@ public class RocketCtrl : MonoBehaviour
 		// Only collisions with layer 11 detonate.
 		if(coll.gameObject.layer==11) {
 			danger.transform.parent=transform.parent;
-			danger.StartExpoled ();
+			danger.StartExplode ();
 			Destroy (this.gameObject);
 		}
 	}

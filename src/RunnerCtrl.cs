@@ -127,13 +127,13 @@ public class RunnerCtrl : MonoBehaviour
 			if(path.pathVerts[path.pathVerts.Count-2].y==path.pathVerts[path.pathVerts.Count-1].y)
 			{
 				// pathVerts are local, so the path's position is added to get world points.
-				FrashItem(new Vector2(path.transform.position.x, path.transform.position.y)+path.pathVerts[path.pathVerts.Count-2], new Vector2(path.transform.position.x, path.transform.position.y)+path.pathVerts[path.pathVerts.Count-1]);			
+				FreshItem(new Vector2(path.transform.position.x, path.transform.position.y)+path.pathVerts[path.pathVerts.Count-2], new Vector2(path.transform.position.x, path.transform.position.y)+path.pathVerts[path.pathVerts.Count-1]);			
 			}else{
-				FrashMonstor (new Vector2(path.transform.position.x, path.transform.position.y) + path.pathVerts[path.pathVerts.Count-2], new Vector2(path.transform.position.x, path.transform.position.y)+path.pathVerts[path.pathVerts.Count-1]);
+				FreshMonster (new Vector2(path.transform.position.x, path.transform.position.y) + path.pathVerts[path.pathVerts.Count-2], new Vector2(path.transform.position.x, path.transform.position.y)+path.pathVerts[path.pathVerts.Count-1]);
 			}
 		}
 		// Fills a 400-unit stretch past the last vertex with items.
-		FrashItem(new Vector2(path.transform.position.x, path.transform.position.y)+path.pathVerts[path.pathVerts.Count-1], new Vector2(path.transform.position.x+400, path.transform.position.y)+path.pathVerts[path.pathVerts.Count-1]);
+		FreshItem(new Vector2(path.transform.position.x, path.transform.position.y)+path.pathVerts[path.pathVerts.Count-1], new Vector2(path.transform.position.x+400, path.transform.position.y)+path.pathVerts[path.pathVerts.Count-1]);
 		terrain.RecreatePath ();
 		terrain.RecreateCollider ();
 	}
@@ -230,7 +230,7 @@ public class RunnerCtrl : MonoBehaviour
 		changeEffect.transform.localScale=new Vector3(0.0f,0.0f,0.0f);	
 	}
 	
-	private void FrashItem (Vector2 p0, Vector2 p1)
+	private void FreshItem (Vector2 p0, Vector2 p1)
 	{
 		Debug.Log (p0);
 		Debug.Log (p1);
@@ -273,7 +273,7 @@ public class RunnerCtrl : MonoBehaviour
 		}
 	}
 	
-	void FrashMonstor (Vector2 p0, Vector2 p1)
+	void FreshMonster (Vector2 p0, Vector2 p1)
 	{
 		bool j = false;
 

@@ -182,7 +182,7 @@ public class SawUpLevelSprite : UpLevelSpriteCtrl {
 	/// after an owned one) and money is strictly above its price. The equipped level then reads
 	/// "Instal" and shows its cancel button.
 	/// </summary>
-	void FreashModule(){
+	void FreshModule(){
 		// Level 0 art comes from the selected car's wheel collection. Level 1 art comes from data,
 		// named after the car plus "saw".
 		broad.list[0].SetImage(Main.GetSingle().carselect.cars[Main.GetSingle().carselect.nowIndex].wheels[0].Collection,"saw1",4);
@@ -285,7 +285,7 @@ public class SawUpLevelSprite : UpLevelSpriteCtrl {
 			SetImage(carselect.wheels[0].Collection,"saw1",4);
 			carselect.SetWeapon(-1);
 		}
-		SetBgNomral();		
-		FreashModule();
+		SetBgNormal();		
+		FreshModule();
 	}
 }

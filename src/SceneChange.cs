@@ -13,18 +13,18 @@ public class SceneChange : MonoBehaviour {
 	public static void ChangeScene(string scenename){
 		GameObject change=(GameObject)GameObject.Instantiate(Resources.Load("changepage"),new Vector3(0,0,0),Quaternion.Euler(0,0,0));
 		change.GetComponent<SceneChange>().changename=scenename;
-		change.GetComponent<SceneChange>().StarChange();
+		change.GetComponent<SceneChange>().StartChange();
 	}
 	
-	public static void ChangeSceneWithFun(string scenename,string fun,GameObject targe){
+	public static void ChangeSceneWithFun(string scenename,string fun,GameObject target){
 		GameObject change=(GameObject)GameObject.Instantiate(Resources.Load("changepage"),new Vector3(0,0,0),Quaternion.Euler(0,0,0));
 		change.GetComponent<SceneChange>().changename=scenename;
-		change.GetComponent<SceneChange>().messtaget=targe;
+		change.GetComponent<SceneChange>().messtaget=target;
 		change.GetComponent<SceneChange>().messfun=fun;
-		change.GetComponent<SceneChange>().StarChangeWithfun();
+		change.GetComponent<SceneChange>().StartChangeWithFun();
 	}
 	
-	void StarChangeWithfun()
+	void StartChangeWithFun()
 	{
 		// The overlay must survive the load so the fade-in and Step2 can run in the new scene.
 		GameObject.DontDestroyOnLoad(this.gameObject);
@@ -34,7 +34,7 @@ public class SceneChange : MonoBehaviour {
 		HOTween.To(GetComponent<tk2dSlicedSprite>(),0.5f,new TweenParms().Prop("color",new Color(0,0,0,1)).OnComplete(Step1Fun));
 	}
 	
-	void StarChange(){
+	void StartChange(){
 
 		GameObject.DontDestroyOnLoad(this.gameObject);
 		GetComponent<tk2dSlicedSprite>().color=new Color(0,0,0,0);

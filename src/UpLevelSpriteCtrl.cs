@@ -20,7 +20,7 @@ public class UpLevelSpriteCtrl : MonoBehaviour {
 		bg.scale=new Vector3(1,1,1);
 	}
 	
-	public void SetBgNomral(){
+	public void SetBgNormal(){
 		bg.scale=new Vector3(0,0,0);
 	}
 	

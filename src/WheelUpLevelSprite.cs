@@ -165,7 +165,7 @@ public class WheelUpLevelSprite : UpLevelSpriteCtrl
 
     }
 
-    void FreashModule()
+    void FreshModule()
     {
         broad.list[0].SetImage(image.Collection, "wheel1", 3);
         broad.list[1].SetImage(image.Collection, "wheel2", 3);
@@ -237,9 +237,9 @@ public class WheelUpLevelSprite : UpLevelSpriteCtrl
 
         SetLevel(cardata.nowwheelLevel);
 
-        SetBgNomral();
+        SetBgNormal();
 
-        FreashModule();
+        FreshModule();
     }
 
 }

@@ -295,7 +295,7 @@ public class Zombie : MonoBehaviour
                 if(other.gameObject.name == "gun" && Vector3.Distance(other.transform.position,transform.position) < 5 && other.transform.parent)
                 {
 
-                    other.transform.parent.gameObject.GetComponent<RocketCtrl>().Startexpole();
+                    other.transform.parent.gameObject.GetComponent<RocketCtrl>().StartExplode();
                 }
             }
         }
