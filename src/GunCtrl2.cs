@@ -18,7 +18,6 @@ public class GunCtrl2 : MonoBehaviour {
 	
 	void Start () {
 		car = transform.parent.gameObject.GetComponent<CarCtrl>();
-		car = transform.parent.gameObject.GetComponent<CarCtrl>();
 		transform.parent = car.transform.parent;
 		oldPosition = loadTran.localPosition;
 		HOTween.To(loadTran,0.01f,new TweenParms().Prop("localPosition",new Vector3(11.84809f,5.187782f,0.0f)).Ease(EaseType.Linear).Loops(2,LoopType.YoyoInverse));

@@ -201,7 +201,7 @@ public class Main : MonoBehaviour {
 		
 			if (isSoundOn)
 			{
-				AudioObject temp = AudioController.Play(maudioid);
+				AudioController.Play(maudioid);
 				
 			}
 		}

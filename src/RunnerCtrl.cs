@@ -238,7 +238,6 @@ public class RunnerCtrl : MonoBehaviour
 
 		int levelindex = 0;
 		int dis = (int)(Main.GetSingle ().gameRunctrl.car.transform.position.x -185);
-		levelindex = 0;
 		// Finds the band for the car's current distance, not the segment's position. Past the
 		// last band, the last band stands.
 		for(;levelindex<levellist.Length-1;levelindex++){
@@ -279,7 +278,6 @@ public class RunnerCtrl : MonoBehaviour
 
 		int levelindex = 0;
 		int dis = (int)(Main.GetSingle ().gameRunctrl.car.transform.position.x-185);
-		levelindex = 0;
 		for(;levelindex<levellist.Length-1;levelindex++){
 			if(dis<levellist[levelindex].levelDis)
 			{

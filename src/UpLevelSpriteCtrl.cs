@@ -74,11 +74,7 @@ public class UpLevelSpriteCtrl : MonoBehaviour {
 	
 	public Color ReturnColor(int r,int g,int b,int a)
 	{
-		float rr=(float)r/255.0f;
-		float gg=(float)g/255.0f;
-		float bb=(float)b/255.0f;
-		float aa=(float)a/255.0f;
-		return new Color(rr,gg,bb,aa);
+		return new Color(r/255.0f,g/255.0f,b/255.0f,a/255.0f);
 	}
 	
 	/// <summary>

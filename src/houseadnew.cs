@@ -16,7 +16,7 @@ public class houseadnew : UIButtonColor
 	string bannerurl;
 	
 	void Start () { 
-		gameObject.transform.parent.transform.parent.transform.parent.transform.parent.name = "housead";		
+		transform.parent.parent.parent.parent.name = "housead";		
 		StartCoroutine(loadbanner()); 	
 	}
 		
@@ -32,17 +32,17 @@ public class houseadnew : UIButtonColor
 		yield return www;	
 		
 		string[] arr = www.text.Split(new string[] {"-vg-"}, System.StringSplitOptions.None);
-		bannerurl = arr[1].ToString();
+		bannerurl = arr[1];
 		
-		www = new WWW(arr[2].ToString());
+		www = new WWW(arr[2]);
 		
 		bannerimg = new Texture2D(300,250,TextureFormat.DXT1, false);
 		yield return www;
 		www.LoadImageIntoTexture(bannerimg);		
 		print("start "+Screen.width);
 		
-		newObjectWidth = (float)bwidth;
-		newObjectHeight = (float)bheight;
+		newObjectWidth = bwidth;
+		newObjectHeight = bheight;
 		
 		loadedinfo = true;
 		print("loadbanner");
