@@ -11,7 +11,7 @@ public class GameRunCtrl : MonoBehaviour {
 	public static string win = "win";
 	public static string gameover = "gameover";
 
-	public string gameState = "ready";
+	public string gameState = ready;
 	public CarCtrl car;
 	public CarCamera carCamera;
 	public GameRunUI gameRunUi;

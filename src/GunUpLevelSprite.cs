@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// gun, upper, sprite usage script for level
+/// Gun upgrade tile for the currently selected car. Its popup board holds a single module,
+/// list[0], which drives buying, levelling, equipping and refunds.
 /// </summary>
 public class GunUpLevelSprite : UpLevelSpriteCtrl
 {

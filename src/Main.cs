@@ -22,7 +22,7 @@ public class Main : MonoBehaviour {
 		public bool isSoundOn = true;
 		public bool isMusicOn = true;
 		public string carname="mini";
-		public string mode = "endless";
+		public string mode = ENDLESS;
 		public int nextads;
 		public static string STORY = "story";
 		public static string CHAMPIONSHIP = "championship";

@@ -73,7 +73,7 @@ public class SawUpLevelSprite : UpLevelSpriteCtrl {
 					Main.GetSingle().PlaySoundEffect("money",1,1,0,0);
 					Main.GetSingle().PlaySoundEffect("instal",1,1,0,0);
 					cardata.weaponEquip=true;
-				}else{;
+				}else{
 					NeedMoreCash.Show();
 				}
 			}else{
@@ -132,7 +132,7 @@ public class SawUpLevelSprite : UpLevelSpriteCtrl {
 						Main.GetSingle().PlaySoundEffect("money",1,1,0,0);
 						Main.GetSingle().PlaySoundEffect("instal",1,1,0,0);
 						cardata.weaponEquip=true;
-					}else{;
+					}else{
 						NeedMoreCash.Show();
 					}
 				}

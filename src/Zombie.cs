@@ -24,7 +24,7 @@ public class Zombie : MonoBehaviour
     //初始化
     private bool isstart = false;
     private Vector3 oldPosition;
-    public string type = "normal";
+    public string type = normal;
     void Awake()
     {
         gameObject.tag = "Box";
