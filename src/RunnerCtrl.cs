@@ -234,7 +234,7 @@ public class RunnerCtrl : MonoBehaviour
 	{
 		Debug.Log (p0);
 		Debug.Log (p1);
-		bool j = false;
+		bool awarded = false;
 
 		int levelindex = 0;
 		int dis = (int)(Main.GetSingle ().gameRunctrl.car.transform.position.x -185);
@@ -256,8 +256,8 @@ public class RunnerCtrl : MonoBehaviour
 			// Allows at most one pickup per span, and each pickup lowers awardprobability by
 			// subValue for the rest of the run. The int Range(0,10) > 5 gives boost 40% and fuel
 			// 60%.
-			if (Random.Range (0, 1.0f) < awardprobability && !j) {
-				j=true;
+			if (Random.Range (0, 1.0f) < awardprobability && !awarded) {
+				awarded=true;
 				if(Random.Range(0,10)>5){
 					Instantiate (boost,p0,Quaternion.Euler(0,0,0));
 				}else{
@@ -274,7 +274,7 @@ public class RunnerCtrl : MonoBehaviour
 	
 	void FreshMonster (Vector2 p0, Vector2 p1)
 	{
-		bool j = false;
+		bool awarded = false;
 
 		int levelindex = 0;
 		int dis = (int)(Main.GetSingle ().gameRunctrl.car.transform.position.x-185);
@@ -292,8 +292,8 @@ public class RunnerCtrl : MonoBehaviour
 		Vector2 dir = p1 - p0;
 		// Hazards are spaced a random 20 to 49 units apart along the slope.
 		for (float j1=0; j1<dir.magnitude; j1+=Random.Range(20,50)) {
-			if (Random.Range (0, 1.0f) < awardprobability && !j) {
-				j=true;
+			if (Random.Range (0, 1.0f) < awardprobability && !awarded) {
+				awarded=true;
 				if(Random.Range(0,10)>5){
 					// The pickup goes at the start of the slope, not at j1.
 					Instantiate (boost,p0,Quaternion.Euler(0,0,0));
